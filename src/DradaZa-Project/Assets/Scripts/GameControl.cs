@@ -24,11 +24,11 @@ public class GameControl : MonoBehaviour {
     {
         set
         {
-            this.maxFollowers = value;
+            this.currentFollowers = value;
         }
         get
         {
-            return this.maxFollowers;
+            return this.currentFollowers;
         }
 
     }

@@ -67,6 +67,8 @@ public class PGKidTopSlide : MonoBehaviour, IMoodyBehaviorable {
         else
         {
             this.GetComponent<MoodyBystander>().Is_Happy = false;
+            this.GetComponent<MoodyBystander>().Mood_Value = 0;
+            GameControl.instance.Follower_Count--;
         }
     }
 
