@@ -169,6 +169,8 @@ public class JobTests
         Run("frames 3");
         Assert.NotEqual(height, At("HoppingKid").y);
         AssertShowsHappy("HoppingKid");
+        Run("frames 190");
+        Assert.InRange(At("HoppingKid").y, -0.01f, 1.2f);
     }
 
     [Fact]
@@ -196,7 +198,9 @@ public class JobTests
     public void Job13_TheTopKidSlidesBumpsTheBottomKidAndClimbsBackWhenItIsNotHappy()
     {
         Walk(342);
+        Game.Find("TopSlideKid").transform.rotation = new Quaternion(0, 0, 0.3f, 0.95f);
         Cheer("TopSlideKid");
+        Assert.Equal(Quaternion.identity, Game.Find("TopSlideKid").transform.rotation);
         bool bumped = false;
         for (int i = 0; i < 40; i++)
         {

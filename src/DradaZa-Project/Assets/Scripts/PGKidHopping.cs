@@ -14,7 +14,7 @@ public class PGKidHopping : MonoBehaviour, IMoodyBehaviorable {
 
             this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + (this.hopHeight / 20), this.transform.position.z);
 
-            if (this.hopHeight <= -4)
+            if (this.hopHeight <= -4.5f)
                 this.hopHeight = 5;
 
             this.transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("isHappy", true);

@@ -11,7 +11,7 @@ public class PGKidTopSlide : MonoBehaviour, IMoodyBehaviorable {
 
     [SerializeField] int pathIndex;
 
-    Transform origTransform;
+    Quaternion origRotation;
 
     public Transform[] successDestination;
     public Transform[] failDestination;
@@ -30,7 +30,7 @@ public class PGKidTopSlide : MonoBehaviour, IMoodyBehaviorable {
         this.navAgent = this.GetComponent<NavMeshAgent>();
         this.navAgent.enabled = false;
         this.GetComponent<Rigidbody>().isKinematic = true;
-        origTransform = this.transform;
+        origRotation = this.transform.rotation;
         Debug.Log(this.failDestination.Length);
 	}
 		
@@ -50,7 +50,7 @@ public class PGKidTopSlide : MonoBehaviour, IMoodyBehaviorable {
     public void TriggerBehavior()
     {
         int numHappy = 0;
-        this.transform.rotation = origTransform.rotation;
+        this.transform.rotation = origRotation;
         this.GetComponent<Rigidbody>().useGravity = true;
         this.GetComponent<Rigidbody>().isKinematic = false;
         for (int i = 0; i < dependents.Length; i++)
@@ -107,7 +107,7 @@ public class PGKidTopSlide : MonoBehaviour, IMoodyBehaviorable {
 
     void OnCollisionExit(Collision col)
     {
-        this.transform.rotation = origTransform.rotation;
+        this.transform.rotation = origRotation;
         if (col.gameObject.name == this.kidBotSlideName)
         {
             col.gameObject.GetComponent<IMoodyBehaviorable>().TriggerBehavior();
