@@ -16,9 +16,9 @@ public class PlayerWave : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        Vector3 kValue = Input.mousePosition - lastMouseCoordinate;
+        Vector3 mouseDelta = Input.mousePosition - lastMouseCoordinate;
 
-        waving = (kValue.x != 0) ? true : false;
+        waving = mouseDelta.x != 0;
 
         lastMouseCoordinate = Input.mousePosition;
 
