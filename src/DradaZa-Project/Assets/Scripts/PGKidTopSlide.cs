@@ -93,8 +93,8 @@ public class PGKidTopSlide : MonoBehaviour, IMoodyBehaviorable {
                 this.GetComponent<NavMeshAgent>().enabled = false;
                 this.GetComponent<Rigidbody>().useGravity = false;
                 this.GetComponent<Rigidbody>().isKinematic = true;
-                this.transform.position = new Vector3(topSlideTransform.position.x, topSlideTransform.position.y, topSlideTransform.position.z);
-                this.transform.rotation = new Quaternion(topSlideTransform.rotation.x, topSlideTransform.rotation.y, topSlideTransform.rotation.z, topSlideTransform.rotation.w);
+                this.transform.position = topSlideTransform.position;
+                this.transform.rotation = topSlideTransform.rotation;
             }
 
         
