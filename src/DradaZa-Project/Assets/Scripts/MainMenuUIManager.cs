@@ -40,7 +40,7 @@ public class MainMenuUIManager : MonoBehaviour {
     public void ChangeMusicVolume()
     {
         GameControl.instance.gameMusicMult = musicSlider.value;
-        musicPlayer.GetComponent<Audio>().ChangeMusicVolume(musicSlider.value);
+        musicPlayer.ChangeMusicVolume(musicSlider.value);
     }
 
     public void ChangeSFXVolume()
